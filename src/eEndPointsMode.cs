@@ -1,0 +1,9 @@
+/// <summary>
+/// AUTO is 0, so an unassigned field of this type defaults to it.
+/// </summary>
+public enum eEndPointsMode
+{
+	AUTO,
+	AUTOCLOSED,
+	EXPLICIT
+}
