@@ -76,7 +76,7 @@ public class PlayerManager : MonoBehaviour
             Debug.DrawRay(transform.position, hitInfo.point - transform.position, Color.blue, 5f);
             // Needs at least one adjacent node. Keeps the node with the smallest angle to the
             // mouse direction.
-            float smallestAngle = Vector3.Angle(hitInfo.point - transform.position, currentAdjacentNodes[0].transform.position);
+            float smallestAngle = Vector3.Angle(hitInfo.point - transform.position, currentAdjacentNodes[0].transform.position - transform.position);
             if (selectedNextNode != null)
             {
                 // Restores the previous pick before choosing again.
@@ -86,7 +86,7 @@ public class PlayerManager : MonoBehaviour
             Debug.Log(smallestAngle);
             for (int i = 1; i < currentAdjacentNodes.Count; i++)
             {
-                float angle = Vector3.Angle(hitInfo.point - transform.position, currentAdjacentNodes[i].transform.position);
+                float angle = Vector3.Angle(hitInfo.point - transform.position, currentAdjacentNodes[i].transform.position - transform.position);
                 Debug.Log(angle);
                 if (angle < smallestAngle)
                 {
