@@ -10,8 +10,8 @@ public class SplineInterpolator : MonoBehaviour {
 	public eEndPointsMode EndPointsMode;
 
 	// The curve's points with one more at each end, which only shapes the end tangents.
-	private List<Vector3> positions = new List<Vector3>();
-	private List<Quaternion> rotations = new List<Quaternion>();
+	private List<Vector3> positions;
+	private List<Quaternion> rotations;
 	private float duration;
 	private float currentTime;
 	private bool isInterpolating;
