@@ -101,7 +101,7 @@ public static class Scenes
 	// and (10, 0, 0).
 	static void GraphScene()
 	{
-		Material nodeMaterial = new Material(new Color(1, 1, 1, 1));
+		Material nodeMaterial = new Material(new Color(1, 1, 1, 1)) { name = "NodeMaterial" };
 		GameObject[] nodes = new[] { Point("Node0", 0, 0, 0), Point("Node1", 5, 0, 0), Point("Node2", 5, 0, 5), Point("Node3", 10, 0, 0) };
 		int[][] links = { new[] { 1 }, new[] { 0, 2, 3 }, new[] { 1 }, new[] { 1 } };
 		for (int i = 0; i < nodes.Length; i++)

@@ -141,8 +141,8 @@ public class MosquitoAI : MonoBehaviour {
 			{
 				isAttacking = true;
 				animator.SetBool("isAttacking",isAttacking);
-				// Places the mosquito one unit from the player along the approach direction.
-				this.transform.position = playerReference.transform.position - (playerReference.transform.position - this.transform.position).normalized;
+				// Snaps the mosquito onto the player, so the attack holds until the player moves away.
+				this.transform.position = playerReference.transform.position;
 				
 			}
 			else if (distance > distanceThreshold)
@@ -164,9 +164,9 @@ public class MosquitoAI : MonoBehaviour {
 		viewCollider.enabled = false;
 		UnityEngine.Debug.DrawRay(this.transform.position + (this.playerReference.transform.position - this.transform.position).normalized + Vector3.up * 0.5f,playerReference.transform.position - this.transform.position,Color.green,5f);
 		RaycastHit hit;
-		// Starts one unit toward the player and half a unit up; any hit on the Default layer, not
-		// just the player, starts the chase.
-		if(Physics.Raycast(this.transform.position + (this.playerReference.transform.position - this.transform.position).normalized + Vector3.up * 0.5f,playerReference.transform.position - this.transform.position,out hit, 1000, 1 << LayerMask.NameToLayer("Default")))
+		// Starts one unit toward the player and half a unit up; only a hit on the player itself, not
+		// on another Default-layer object in between, starts the chase.
+		if(Physics.Raycast(this.transform.position + (this.playerReference.transform.position - this.transform.position).normalized + Vector3.up * 0.5f,playerReference.transform.position - this.transform.position,out hit, 1000, 1 << LayerMask.NameToLayer("Default")) && hit.transform == playerReference.transform)
 		{
 			UnityEngine.Debug.Log(hit.transform.name);
 			StartFollowingPlayer();

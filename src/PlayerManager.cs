@@ -131,12 +131,13 @@ public class PlayerManager : MonoBehaviour
     void SelectObject(GameObject g)
     {
         // Accessing .material gives this renderer its own material instance, so only this node
-        // turns green. DeselectObject swaps the shared material back.
+        // turns green. DeselectObject destroys that instance and swaps the shared material back.
         g.GetComponent<MeshRenderer>().material.color = Color.green;
     }
 
     void DeselectObject(GameObject g)
     {
+        Destroy(g.GetComponent<MeshRenderer>().material);
         g.GetComponent<MeshRenderer>().material = nodeMaterial;
     }
 

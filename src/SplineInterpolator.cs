@@ -25,9 +25,13 @@ public class SplineInterpolator : MonoBehaviour {
 		List<Transform> nodes = new List<Transform>(points);
 		if (this.EndPointsMode == eEndPointsMode.AUTO)
 		{
-			// The end points are repeated.
+			// The end points are repeated; a single point once more, so that the curve stays on it.
 			nodes.Insert(0, points[0]);
 			nodes.Add(points[points.Count - 1]);
+			if (points.Count == 1)
+			{
+				nodes.Add(points[0]);
+			}
 		}
 		else if (this.EndPointsMode == eEndPointsMode.AUTOCLOSED)
 		{

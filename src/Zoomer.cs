@@ -10,12 +10,12 @@ public class Zoomer : MonoBehaviour {
 	}
 
 	void Update () {
-	
+		float lastZoomAmount = zoomAmount;
 		zoomAmount += Input.GetAxis ("Mouse ScrollWheel");
 		zoomAmount = Mathf.Clamp (zoomAmount, -maxZoom, maxZoom);
-		// Each step is capped by the room left before the limit, so at zoomAmount 10 with maxZoom
-		// 10 the step is 0.
-		float zoomActual = Mathf.Min(Mathf.Abs(Input.GetAxis("Mouse ScrollWheel")), maxZoom - Mathf.Abs(zoomAmount));
+		// Each step is what the clamp leaves of the scroll, so at zoomAmount 10 with maxZoom 10 a
+		// step further in is 0.
+		float zoomActual = Mathf.Abs(zoomAmount - lastZoomAmount);
 
 		gameObject.transform.Translate (0, 0, zoomActual * zoomSpeed * Mathf.Sign(Input.GetAxis("Mouse ScrollWheel")));
 	}

@@ -145,6 +145,9 @@ public class JobTests
 		Input.leftButton = false;
 		float life = drop.life;
 		Assert.Contains("sound: once BERECANNUCCIA", Play.Run(600, () => drop.life < life));
+		Play.Run(600, () => animator.GetBool("isAttacking"));
+		Play.Run(30);
+		Assert.True(animator.GetBool("isAttacking"));
 
 		drop.transform.position = new Vector3(0, 0, -10);
 		Assert.Contains("sound: stop ZANZARA", Play.Run(1));
@@ -152,6 +155,13 @@ public class JobTests
 		float left = Vector3.Distance(mosquito.transform.position, GameObject.Find("PatrolA").transform.position);
 		Play.Run(30);
 		Assert.True(Vector3.Distance(mosquito.transform.position, GameObject.Find("PatrolA").transform.position) < left);
+
+		// A mark between the two hides the drop: seen, but not chased.
+		Vector3 at = mosquito.transform.position;
+		GameObject.Find("LevelTrigger0").transform.position = at + new Vector3(2, 0, 0);
+		drop.transform.position = new Vector3(at.x + 3.3f, 0, at.z);
+		Assert.Contains("VISTO", Play.Run(1));
+		Assert.False(mosquito.isFollowingPlayer);
 	}
 
 	[Fact]
@@ -213,7 +223,13 @@ public class JobTests
 		Play.Run(10);
 		Assert.Equal(15f, camera.position.y, 3);
 		Play.Run(60);
-		Assert.Equal(10.5f, camera.position.y, 3);
+		Assert.Equal(10f, camera.position.y, 3);
+		// Out and back in at the limit leaves the camera where it was.
+		Input.axes["Mouse ScrollWheel"] = -0.3f;
+		Play.Run(1);
+		Input.axes["Mouse ScrollWheel"] = 0.5f;
+		Play.Run(1);
+		Assert.Equal(10f, camera.position.y, 3);
 	}
 
 	// After one move away from the origin, the mouse picks the neighbour in its direction.
@@ -230,9 +246,11 @@ public class JobTests
 
 		Input.mousePosition = new Vector3(400, 430, 0);
 		Play.Run(1);
-		Assert.Equal(Color.green, nodes[2].GetComponent<MeshRenderer>().material.color);
+		Material picked = nodes[2].GetComponent<MeshRenderer>().material;
+		Assert.Equal(Color.green, picked.color);
 		Input.mousePosition = new Vector3(270, 300, 0);
 		Play.Run(1);
+		Assert.True(picked == null);
 		Assert.Equal(Color.green, nodes[0].GetComponent<MeshRenderer>().material.color);
 		Assert.Equal(new Color(1, 1, 1, 1), nodes[2].GetComponent<MeshRenderer>().material.color);
 		Input.mousePosition = new Vector3(530, 300, 0);

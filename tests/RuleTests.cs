@@ -43,6 +43,10 @@ public class RuleTests
 		Assert.Equal(new Vector3(5, 0, 0), player.position);
 		Play.Run(30);
 		Assert.Equal(new Vector3(5, 0, 0), player.position);
+		// W again, the mouse unmoved: a path of the one node that the player stands on.
+		Input.keysDown.Add(KeyCode.W);
+		Play.Run(70);
+		Assert.Equal(new Vector3(5, 0, 0), player.position);
 
 		Play.Load("Graph");
 		player = GameObject.Find("Player").transform;

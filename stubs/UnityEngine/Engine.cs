@@ -222,7 +222,9 @@ namespace UnityEngine
 				component.gameObject.components.Remove(component);
 				return;
 			}
-			GameObject gameObject = (GameObject)target;
+			// An asset such as a material is only marked destroyed.
+			if (!(target is GameObject gameObject))
+				return;
 			objects.Remove(gameObject);
 			gameObject.transform.parent?.children.Remove(gameObject.transform);
 			gameObject.components.ForEach(c => c.destroyed = true);

@@ -45,7 +45,7 @@ namespace UnityEngine
 		public bool GetBool(string name) => bools.TryGetValue(name, out bool value) && value;
 	}
 
-	public class Material
+	public class Material : Object
 	{
 		public Color color;
 		public Material(Color color) => this.color = color;
