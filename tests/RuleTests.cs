@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules of the sound manager and of the spline that the jobs rest on.</summary>
+/// <summary>The rules of the sound manager and of the spline that the scenes rest on.</summary>
 public class RuleTests
 {
 	[Fact]

@@ -4,8 +4,8 @@ using UnityEngine.UI;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-/// <summary>One test a job of the game, through the start's scenes.</summary>
-public class JobTests
+/// <summary>What the player does in each scene, played through the start's scenes.</summary>
+public class GameplayTests
 {
 	static readonly Vector3 East = new Vector3(600, 300, 0), North = new Vector3(400, 500, 0);
 
